@@ -131,6 +131,21 @@ namespace WaterOneFlow
             oleDbConnection.Close();
         }
 
+        public IValueSet GetValues(ITime time, string linkID)
+        {
+            if (!_timeseries.Contains(linkID))
+            {
+                // The site is the element's ID (SiteCode), the variable the quantity's description (VariableCode)
+                ILink link = (ILink)_links[linkID];
+                example.neuseod.WaterOneFlow service = new example.neuseod.WaterOneFlow();
+                string response = service.GetValues("NeuseOD:" + link.SourceElementSet.GetElementID(0), "NeuseOD:" + link.SourceQuantity.Description,
+                                                    WaterML.FormatDate(_simulationStartTime), WaterML.FormatDate(_simulationEndTime), "");
+                service.Close();
+                _timeseries.Add(linkID, WaterML.ReadValues(response));
+            }
+            return WaterML.GetValue((IDictionary)_timeseries[linkID], time);
+        }
+
         public int InputExchangeItemCount
         {
             get { return 0; }

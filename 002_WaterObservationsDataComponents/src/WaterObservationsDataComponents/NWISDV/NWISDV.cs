@@ -131,6 +131,21 @@ namespace WaterOneFlow
             oleDbConnection.Close();
         }
 
+        public IValueSet GetValues(ITime time, string linkID)
+        {
+            if (!_timeseries.Contains(linkID))
+            {
+                // The site is the element's ID (SiteCode), the variable the quantity's description (VariableCode)
+                ILink link = (ILink)_links[linkID];
+                edu.sdsc.water.NWISDailyValues service = new edu.sdsc.water.NWISDailyValues();
+                string response = service.GetValues("NWISDV:" + link.SourceElementSet.GetElementID(0), "NWISDV:" + link.SourceQuantity.Description,
+                                                    WaterML.FormatDate(_simulationStartTime), WaterML.FormatDate(_simulationEndTime), "");
+                service.Close();
+                _timeseries.Add(linkID, WaterML.ReadValues(response));
+            }
+            return WaterML.GetValue((IDictionary)_timeseries[linkID], time);
+        }
+
         public int InputExchangeItemCount
         {
             get { return 0; }
