@@ -42,7 +42,8 @@ public class Composition
         model.AddLink(storage);
 
         double value = 0;
-        for (double time = model.TimeHorizon.Start.ModifiedJulianDay + 1; time <= model.TimeHorizon.End.ModifiedJulianDay; time++)
+        ITimeSpan horizon = model.TimeHorizon;
+        for (double time = horizon.Start.ModifiedJulianDay + 1; time <= horizon.End.ModifiedJulianDay; time++)
         {
             value = ((IScalarSet)model.GetValues(new TimeStamp(time), storage.ID)).GetScalar(0);
             output.WriteLine(CalendarConverter.ModifiedJulian2Gregorian(time).ToString("yyyy-MM-dd") + "  storage " + value.ToString("F0") + " m3");

@@ -111,11 +111,6 @@ namespace org.OpenMI.Backbone
         public ElementType ElementType { get; set; }
         public SpatialReference SpatialReference { get; set; }
 
-        public int ElementCount
-        {
-            get { return _elements.Count; }
-        }
-
         public void AddElement(Element element)
         {
             _elements.Add(element);

@@ -37,7 +37,6 @@ namespace org.OpenMI.Standard
         string ID { get; }
         string Description { get; }
         ElementType ElementType { get; }
-        int ElementCount { get; }
         string GetElementID(int elementIndex);
     }
 

@@ -29,9 +29,10 @@ public class WaterOneFlowServer
         {
             XDocument request = await XDocument.LoadAsync(context.Request.Body, LoadOptions.None, context.RequestAborted);
             Func<string, string> argument = name => request.Descendants().First(e => e.Name.LocalName == name).Value;
+            string location = argument("location"), variable = argument("variable"), startDate = argument("startDate"), endDate = argument("endDate");
             XElement values = new XElement(waterML + "values", rows
-                .Where(row => row[0] == argument("location") && row[1] == argument("variable")
-                              && string.CompareOrdinal(row[2], argument("startDate")) >= 0 && string.CompareOrdinal(row[2], argument("endDate")) <= 0)
+                .Where(row => row[0] == location && row[1] == variable
+                              && string.CompareOrdinal(row[2], startDate) >= 0 && string.CompareOrdinal(row[2], endDate) <= 0)
                 .Select(row => new XElement(waterML + "value", new XAttribute("dateTime", row[2] + "T00:00:00"), row[3])));
             XElement timeSeriesResponse = new XElement(waterML + "timeSeriesResponse", new XElement(waterML + "timeSeries", values));
 
