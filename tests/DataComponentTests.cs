@@ -30,15 +30,18 @@ public class DataComponentTests : IClassFixture<WaterOneFlowServerFixture>
     [Theory]
     [InlineData("NWISDV", "02087500", "02089000")]
     [InlineData("NeuseOD", "NR01", "NR02")]
-    public void InitializedFromTheCatalogItOffersOneOutputPerSiteOfItsNetwork(string network, string firstSite, string secondSite)
+    public void InitializedFromTheCatalogItOffersOneOutputPerSiteAndQuantityOfItsNetwork(string network, string firstSite, string secondSite)
     {
         ILinkableComponent component = Create(network);
 
-        Assert.Equal(2, component.OutputExchangeItemCount);
+        // The first site has a second series, Gage height, in the catalog
+        Assert.Equal(3, component.OutputExchangeItemCount);
         Assert.Equal(firstSite, component.GetOutputExchangeItem(0).ElementSet.GetElementID(0));
         Assert.Equal(secondSite, component.GetOutputExchangeItem(1).ElementSet.GetElementID(0));
         Assert.Equal("Discharge", component.GetOutputExchangeItem(1).Quantity.ID);
         Assert.Equal(0.0283168, component.GetOutputExchangeItem(1).Quantity.Unit.ConversionFactorToSI);
+        Assert.Equal(firstSite, component.GetOutputExchangeItem(2).ElementSet.GetElementID(0));
+        Assert.Equal("Gage height", component.GetOutputExchangeItem(2).Quantity.ID);
         // 2001-02-27 to 2001-03-28
         Assert.Equal(51967, component.TimeHorizon.Start.ModifiedJulianDay);
         Assert.Equal(51996, component.TimeHorizon.End.ModifiedJulianDay);

@@ -96,7 +96,8 @@ namespace WaterOneFlow
             // Creating Output Exchange Items
             for (int counter = 0; counter < _quantities.Count; counter++)
             {
-                command = new OleDbCommand("SELECT SiteName, SiteCode, X, Y FROM SeriesCatalog WHERE NetworkCode = 'NeuseOD'", oleDbConnection);
+                command = new OleDbCommand("SELECT DISTINCT SiteName, SiteCode, X, Y FROM SeriesCatalog WHERE NetworkCode = 'NeuseOD' AND VariableCode = @VariableCode", oleDbConnection);
+                command.Parameters.AddWithValue("@VariableCode", ((Quantity)_quantities[counter]).Description);
                 dr = command.ExecuteReader();
                 int i = 0;
 

@@ -43,6 +43,12 @@ namespace System.Data.OleDb
 
         public CommandType CommandType { get; set; }
 
+        // Jet binds @names in the SQL in the order that the callers add them; SQLite binds them by name.
+        public SqliteParameterCollection Parameters
+        {
+            get { return _command.Parameters; }
+        }
+
         public OleDbDataReader ExecuteReader()
         {
             return new OleDbDataReader(_command.ExecuteReader());
