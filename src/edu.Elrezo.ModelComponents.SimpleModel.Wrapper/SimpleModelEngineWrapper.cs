@@ -37,7 +37,7 @@ namespace edu.Elrezo.ModelComponents.SimpleModel.Wrapper {
             IUnit quantityUnit = q.Unit;
             
             if(QuantityID == "InFlow") {
-                if (value != -999) {
+                if (value != GetMissingValueDefinition()) {
                     value = value * quantityUnit.ConversionFactorToSI;
                 } else {
                     value = 0.0;
@@ -52,7 +52,7 @@ namespace edu.Elrezo.ModelComponents.SimpleModel.Wrapper {
                 sw.WriteLine(dt.ToShortDateString() + ", " + value);
                 sw.Close();
 			}else if(QuantityID == "OutFlow") {
-                if (value != -999) {
+                if (value != GetMissingValueDefinition()) {
                     value = -value * quantityUnit.ConversionFactorToSI;
                 }else{
                     value = 0.0;
@@ -76,7 +76,7 @@ namespace edu.Elrezo.ModelComponents.SimpleModel.Wrapper {
 		/// </summary>
 		/// <returns></returns>
 		public double GetMissingValueDefinition() {
-            return (double) -999.0;
+            return -999.0;
 		}
         
 		/// <summary>
@@ -89,7 +89,7 @@ namespace edu.Elrezo.ModelComponents.SimpleModel.Wrapper {
             // Get the total number of time steps in the simulation:
             int numberOfTimeSteps = _simpleModelEngine.GetNumberOfTimeSteps();
             // Calculate the simulation end time in modified Julian days.
-            double simulationEndTime = _simulationStartTime + (((double)numberOfTimeSteps)*timeStepLength)/((double)86400);
+            double simulationEndTime = _simulationStartTime + numberOfTimeSteps*timeStepLength/86400;
 
 			return new org.OpenMI.Backbone.TimeSpan(new  TimeStamp(_simulationStartTime), new TimeStamp(simulationEndTime));            
 		}
@@ -100,7 +100,7 @@ namespace edu.Elrezo.ModelComponents.SimpleModel.Wrapper {
 		/// <returns></returns>
 		public ITime GetCurrentTime() {
             // Get the current model time in seconds
-            double currentTime = _simulationStartTime + ((double)_simpleModelEngine.GetCurrentTime())/((double) 86400);
+            double currentTime = _simulationStartTime + _simpleModelEngine.GetCurrentTime()/86400;
 			return new TimeStamp(currentTime);
 		}
 
@@ -132,8 +132,7 @@ namespace edu.Elrezo.ModelComponents.SimpleModel.Wrapper {
                 throw new Exception("Illegal QuantityID in GetValues method in water balance model");
             }
 
-            IValueSet val = new ScalarSet(values);
-            return (IValueSet) val;
+            return new ScalarSet(values);
 		}
 
 		/// <summary>
@@ -192,7 +191,7 @@ namespace edu.Elrezo.ModelComponents.SimpleModel.Wrapper {
             // model time. We might as well have returned a specific time rather than the current time.
                         
             // Get current model time
-            double currentTime = _simulationStartTime + ((double)_simpleModelEngine.GetCurrentTime())/((double) 86400);
+            double currentTime = _simulationStartTime + _simpleModelEngine.GetCurrentTime()/86400;
 
             return new TimeStamp(currentTime);            
 		}
@@ -222,24 +221,24 @@ namespace edu.Elrezo.ModelComponents.SimpleModel.Wrapper {
 
             // Define all the quantities. The two "flows":
             // -------------------------------------------------------------------------
-            Dimension massflow = new Dimension();
-            massflow.SetPower(DimensionBase.Length, 3);  
-            massflow.SetPower(DimensionBase.Time, -1);
-            Unit kgsMTimeUnit = new Unit("m3/sec", 1.0, 0.0, "m3/sec");
-            Quantity inFlow = new Quantity(kgsMTimeUnit, "description", "InFlow", org.OpenMI.Standard.ValueType.Scalar, (IDimension)massflow);
+            Dimension inFlowDimension = new Dimension();
+            inFlowDimension.SetPower(DimensionBase.Length, 3);  
+            inFlowDimension.SetPower(DimensionBase.Time, -1);
+            Unit inFlowUnit = new Unit("m3/sec", 1.0, 0.0, "m3/sec");
+            Quantity inFlow = new Quantity(inFlowUnit, "description", "InFlow", org.OpenMI.Standard.ValueType.Scalar, inFlowDimension);
             
-            Dimension massflow2 = new Dimension();
-            massflow2.SetPower(DimensionBase.Length, 3);
-            massflow2.SetPower(DimensionBase.Time, -1);
-            Unit kgsMTimeUnit2 = new Unit("m3/sec", 1.0, 0.0, "m3/sec");
-            Quantity outFlow = new Quantity(kgsMTimeUnit2, "description", "OutFlow", org.OpenMI.Standard.ValueType.Scalar, (IDimension)massflow2);
+            Dimension outFlowDimension = new Dimension();
+            outFlowDimension.SetPower(DimensionBase.Length, 3);
+            outFlowDimension.SetPower(DimensionBase.Time, -1);
+            Unit outFlowUnit = new Unit("m3/sec", 1.0, 0.0, "m3/sec");
+            Quantity outFlow = new Quantity(outFlowUnit, "description", "OutFlow", org.OpenMI.Standard.ValueType.Scalar, outFlowDimension);
 
             // The quantity "Storage" (only an output quantity, since we don't want to change the storage artificially):
             // -------------------------------------------------------------------------
             Dimension storageDimension = new Dimension();
             storageDimension.SetPower(DimensionBase.Length, 3);            
-            Unit mUnit = new Unit("m3", 1.0, 0.0, "m3");
-            Quantity storage = new Quantity(mUnit, "description", "Storage", org.OpenMI.Standard.ValueType.Scalar, (IDimension)storageDimension);
+            Unit storageUnit = new Unit("m3", 1.0, 0.0, "m3");
+            Quantity storage = new Quantity(storageUnit, "description", "Storage", org.OpenMI.Standard.ValueType.Scalar, storageDimension);
 
 			// -------------------------------------------------------------------------
 			// Read the position of the elements
@@ -309,7 +308,7 @@ namespace edu.Elrezo.ModelComponents.SimpleModel.Wrapper {
 		public ITime GetInputTime(string QuantityID, string ElementSetID) {
             // Return the model time the SimpleModelEngine is asking input for.
             // Get the time step number to ask for input from the SimpleModelEngine
-            double currentTime = _simulationStartTime + ((double)_simpleModelEngine.GetInputTime())/((double) 86400);
+            double currentTime = _simulationStartTime + _simpleModelEngine.GetInputTime()/86400;
             return new TimeStamp(currentTime);
 		}
 

@@ -2,7 +2,7 @@ using org.OpenMI.Utilities.Wrapper;
 
 namespace edu.Elrezo.ModelComponents.SimpleModel.Wrapper {
 	/// <summary>
-	/// Summary description for SimpleModelOepnMIComponent.
+	/// Summary description for SimpleModelOpenMIComponent.
 	/// </summary>
 	public class SimpleModelOpenMIComponent : LinkableEngine {
 		public SimpleModelOpenMIComponent() {
