@@ -48,8 +48,7 @@ namespace WaterOneFlow
         {
             get
             {
-                TimeStamp timeStamp = new TimeStamp(_simulationStartTime);
-                return timeStamp;
+                return new TimeStamp(_simulationStartTime);
             }
         }
 
@@ -99,7 +98,6 @@ namespace WaterOneFlow
                 command = new OleDbCommand("SELECT DISTINCT SiteName, SiteCode, X, Y FROM SeriesCatalog WHERE NetworkCode = 'NWISDV' AND VariableCode = @VariableCode", oleDbConnection);
                 command.Parameters.AddWithValue("@VariableCode", ((Quantity)_quantities[counter]).Description);
                 dr = command.ExecuteReader();
-                int i = 0;
 
                 while (dr.Read()) // creating 1 exchange item per site
                 {
@@ -112,8 +110,7 @@ namespace WaterOneFlow
                     OutputExchangeItem outputExchangeItem = new OutputExchangeItem();
                     outputExchangeItem.Quantity = (org.OpenMI.Standard.IQuantity) _quantities[counter];
                     outputExchangeItem.ElementSet = es;
-                    (_outputs).Add(outputExchangeItem);
-                    i++;
+                    _outputs.Add(outputExchangeItem);
                 }
             }
             oleDbConnection.Close();
